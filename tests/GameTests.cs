@@ -2,16 +2,43 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The game's state is static: the tests stay in this one class, which xunit runs in order.
+// The game's state is static: the tests stay in this one class, which xunit runs one at a time.
 public class GameTests {
+	static SpawnContoller_beh spawner;
 
 	// a fresh arena of the example's; without its spawn controller unless asked, so that no enemy comes by chance
-	static GameObject Arena(bool spawns = false) {
+	static Player_beh Arena(bool spawns = false) {
 		Input.axes.Clear();
 		Input.mouseButtons[0] = false;
+		ScoresLives_beh.showLevel = ScoresLives_beh.Invincible = false; // a notice that a test left on
 		Example.Start();
-		if (!spawns) Object.Destroy(GameObject.Find("SpawnController"));
-		return GameObject.Find("Player");
+		spawner = GameObject.Find("SpawnController").GetComponent<SpawnContoller_beh>();
+		if (!spawns) Object.Destroy(spawner.gameObject);
+		return GameObject.Find("Player").GetComponent<Player_beh>();
+	}
+
+	static GameObject Spawn(int wave, Vector3 position) { // that wave's enemy
+		return (GameObject)Object.Instantiate(spawner.setEnemyTypeList[wave], position, Quaternion.identity);
+	}
+
+	static GameObject[] Lasers() { return Host.scene.Where(o => o.name == "Lazer(Clone)").ToArray(); }
+
+	static void Fire(bool on) {
+		Input.mousePosition = new Vector3(600, 300, 0); // right of the centre
+		Input.mouseButtons[0] = on;
+	}
+
+	static void EndGame() { // an enemy touches the player on its last life
+		Player_beh.lives = 1;
+		Spawn(0, GameObject.Find("Player").transform.position + new Vector3(2, 0, 0));
+		Host.Run(0.5f);
+	}
+
+	static void Press(float x, float y) {
+		Input.mousePosition = new Vector3(x, y, 0);
+		Input.mouseButtons[0] = true;
+		Host.Run(0.02f);
+		Input.mouseButtons[0] = false;
 	}
 
 	[Fact]
@@ -21,5 +48,85 @@ public class GameTests {
 		Host.Run(1);
 		Assert.InRange(player.transform.position.x, 9.5f, 10.5f);
 		Assert.Equal(0, player.transform.position.z);
+	}
+
+	[Fact]
+	public void HeldFireShootsTowardTheMouseEvery03s() {
+		Arena();
+		Fire(true);
+		Host.Run(0.5f);
+		var lasers = Lasers();
+		Assert.Equal(2, lasers.Length);
+		Assert.All(lasers, l => Assert.Equal((30, 0), (l.rigidbody.velocity.x, l.rigidbody.velocity.z)));
+		Assert.InRange(lasers[0].transform.position.x - lasers[1].transform.position.x, 8, 10);
+	}
+
+	[Fact]
+	public void LaserDestroysAnEnemyForAPointAndAWallDestroysIt() {
+		Arena();
+		var enemy = Spawn(0, new Vector3(8, 0, 0));
+		Fire(true);
+		Host.Run(0.4f);
+		Assert.DoesNotContain(enemy, Host.scene);
+		Assert.Equal(1, Lazer_beh.score);
+		Assert.Single(Lasers());
+		Fire(false);
+		Host.Run(1);
+		Assert.Empty(Lasers());
+	}
+
+	[Fact]
+	public void EnemiesChaseThePlayerOverTheGroundAtTheirClassSpeed() {
+		var player = Arena();
+		player.transform.position = new Vector3(0, 10, 0); // where a dead player waits
+		Enemy2_beh.enemySpeed = 4;
+		var enemy = Spawn(0, new Vector3(10, 0, 0));
+		var enemy2 = Spawn(1, new Vector3(-10, 0, 0));
+		Host.Run(0.5f);
+		Assert.InRange(enemy.transform.position.x, 5, 5.5f);
+		Assert.InRange(enemy2.transform.position.x, -8.2f, -7.9f);
+		Assert.Equal(0, enemy.transform.position.y + enemy2.transform.position.y);
+	}
+
+	[Fact]
+	public void EnemyTakesALifeAndOnTheLastTheGameIsOver() {
+		var player = Arena();
+		Player_beh.multib = true;
+		Enemy_beh.enemySpeed = Enemy2_beh.enemySpeed = 4;
+		Spawn(0, new Vector3(2, 0, 0));
+		Host.Run(0.5f);
+		Assert.Equal(4, Player_beh.lives);
+		Assert.False(player.renderer.enabled);
+		Assert.False(Player_beh.multib); // a death resets multibullets and enemy speeds
+		Assert.Equal((10, 10), (Enemy_beh.enemySpeed, Enemy2_beh.enemySpeed));
+		Host.Run(2);
+		Assert.True(player.renderer.enabled); // back, and invincible: the enemy waiting there is destroyed for a point
+		Assert.Same(player.invincibleTexture, player.renderer.material.mainTexture);
+		Assert.Equal((4, 1), (Player_beh.lives, Lazer_beh.score));
+		Host.Run(2);
+		EndGame();
+		Assert.Equal((0, true, 0f), (Player_beh.lives, Player_beh.gameOver, Time.timeScale));
+	}
+
+	[Fact]
+	public void WallPutsThePlayerAtTheOppositeSide() {
+		var player = Arena();
+		player.transform.position = new Vector3(18.5f, 0, 0);
+		Input.axes["Horizontal"] = 1;
+		Host.Run(0.1f);
+		Assert.InRange(player.transform.position.x, -19, -18.5f);
+	}
+
+	[Fact]
+	public void GameOverScreenRetriesAndGoesToTheMenu() {
+		Arena();
+		EndGame();
+		Assert.Equal(new[] { "Score: 0", "Lives: 0", "Game Over!", "Retry button: mouse at 400 395", "Menu button: mouse at 400 365", "Quit button: mouse at 400 335" }, GUI.drawn);
+		Press(400, 395);
+		Assert.Equal((5, 0, 1f, false), (Player_beh.lives, Lazer_beh.score, Time.timeScale, Player_beh.gameOver));
+		Object.Destroy(GameObject.Find("SpawnController"));
+		EndGame();
+		Press(400, 365);
+		Assert.Empty(Host.scene);
 	}
 }
