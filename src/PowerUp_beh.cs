@@ -17,9 +17,9 @@ public class PowerUp_beh : MonoBehaviour {
 	}
 	
 	IEnumerator SpawnPower () {
+		yield return new WaitForSeconds(Random.Range(15f,60f)); // wait first, so that multib is checked when placing
 		if (Player_beh.multib) // Stops spawning the multi shot powerup if multi shot is active. 
 		{
-			yield return new WaitForSeconds(Random.Range(15f,60f));
 		
 			var spawnPos = new Vector3(Random.Range(-19,19),0,Random.Range(-19,19) );
 		
@@ -27,7 +27,6 @@ public class PowerUp_beh : MonoBehaviour {
 			Awake();
 		}
 		else{
-			yield return new WaitForSeconds(Random.Range(15f,60f));
 		
 			var spawnPos = new Vector3(Random.Range(-19,19),0,Random.Range(-19,19) );
 		

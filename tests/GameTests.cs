@@ -34,6 +34,15 @@ public class GameTests {
 		Host.Run(0.5f);
 	}
 
+	static GameObject[] PowerUps() { return Host.scene.Where(o => o.GetComponent<TimeLimitPowerUp_beh>() != null).ToArray(); }
+
+	static void Pick(GameObject prefab) { // once the last notice has flashed, the player walks onto it
+		Host.Run(1);
+		var o = Object.Instantiate(prefab, GameObject.Find("Player").transform.position, Quaternion.identity);
+		Host.Run(0.1f);
+		Assert.DoesNotContain(o, Host.scene);
+	}
+
 	static void Press(float x, float y) {
 		Input.mousePosition = new Vector3(x, y, 0);
 		Input.mouseButtons[0] = true;
@@ -128,5 +137,62 @@ public class GameTests {
 		EndGame();
 		Press(400, 365);
 		Assert.Empty(Host.scene);
+	}
+
+	[Fact]
+	public void PowerUpAppearsWithin60sInsideTheWallsAndGoesAfter7s() {
+		Object.Destroy(Arena().gameObject); // so that nobody picks it
+		for (int i = 0; i < 3000 && PowerUps().Length == 0; i++) Host.Run(0.02f);
+		var o = Assert.Single(PowerUps());
+		Assert.True(System.Math.Abs(o.transform.position.x) <= 19 && System.Math.Abs(o.transform.position.z) <= 19);
+		Host.Run(6.9f);
+		Assert.Contains(o, Host.scene);
+		Host.Run(0.2f);
+		Assert.DoesNotContain(o, Host.scene);
+	}
+
+	[Fact]
+	public void PowerUpsTakeEffectAndShowTheirNotice() {
+		var player = Arena();
+		var spawner = GameObject.Find("PowerUps").GetComponent<PowerUp_beh>();
+		Pick(spawner.spawnPU1);
+		Assert.Contains("FIRE RATE INCREASED!", GUI.drawn);
+		Assert.Equal(0.23f, player.bulletFrequency, 3);
+		Pick(spawner.spawnPU2);
+		Assert.Contains("ENEMIES SLOWED!", GUI.drawn);
+		Assert.Equal((7, 7), (Enemy_beh.enemySpeed, Enemy2_beh.enemySpeed));
+		Pick(spawner.spawnPU4);
+		Assert.Contains("MULTIBULLETS!", GUI.drawn);
+		Fire(true);
+		Host.Run(0.3f);
+		Assert.Equal(3, Lasers().Select(l => l.rigidbody.velocity.z).Distinct().Count()); // three ways at each shot
+		Fire(false);
+		Pick(spawner.spawnPU3);
+		Assert.Contains("INVINCIBLE!", GUI.drawn);
+		Assert.Same(player.invincibleTexture, player.renderer.material.mainTexture);
+		Host.Run(8); // for 8 s
+		Assert.Same(player.norTexture, player.renderer.material.mainTexture);
+	}
+
+	[Fact]
+	public void PowerUpRulesFloorsAndNoMultibulletsWhileOn() {
+		var player = Arena();
+		var spawner = GameObject.Find("PowerUps").GetComponent<PowerUp_beh>();
+		for (int i = 0; i < 4; i++) {
+			Pick(spawner.spawnPU1);
+			Pick(spawner.spawnPU2);
+		}
+		Assert.Equal(0.05f, player.bulletFrequency);
+		Assert.Equal((4, 4), (Enemy_beh.enemySpeed, Enemy2_beh.enemySpeed));
+		Object.Destroy(player.gameObject);
+		var placed = PowerUps().ToList();
+		for (int i = 0; i < 100000; i++) {
+			Host.Run(0.02f);
+			foreach (var o in PowerUps().Except(placed).ToList()) {
+				Assert.False(Player_beh.multib && o.name == "Multibullets(Clone)");
+				placed.Add(o);
+				Player_beh.multib = !Player_beh.multib; // picked or lost between placements
+			}
+		}
 	}
 }
