@@ -195,4 +195,51 @@ public class GameTests {
 			}
 		}
 	}
+
+	[Fact]
+	public void ScorePastTenBringsWaveTwo() {
+		var player = Arena(true);
+		Enemy_beh.enemySpeed = Enemy2_beh.enemySpeed = 0; // so that none comes at the player
+		Host.Run(1);
+		var first = Assert.Single(GameObject.FindGameObjectsWithTag("SpawnPoint"));
+		Assert.Contains("Wave 1", GUI.drawn);
+		Host.Run(3.2f); // till Wave 1's last hook has hidden it
+		Lazer_beh.score = 11;
+		Host.Run(0.1f);
+		Assert.DoesNotContain(first, Host.scene);
+		Assert.Equal(2, GameObject.FindGameObjectsWithTag("SpawnPoint").Length);
+		Assert.Contains(Host.scene, o => o.name == "Enemy2(Clone)");
+		Assert.Same(player.invincibleTexture, player.renderer.material.mainTexture);
+		Host.Run(1);
+		Assert.Contains("Wave 2", GUI.drawn);
+		Host.Run(1.2f);
+		Assert.DoesNotContain("Wave 2", GUI.drawn);
+	}
+
+	[Fact]
+	public void SpawnPointReleasesEveryIntervalAndMoreOftenAfter15s() {
+		Arena(true);
+		Enemy_beh.enemySpeed = 0;
+		Host.Run(6.1f);
+		Assert.Equal(3, Host.scene.Count(o => o.name == "Enemy(Clone)"));
+		Host.Run(9);
+		Assert.Equal(2.9f, GameObject.FindGameObjectsWithTag("SpawnPoint")[0].GetComponent<SpawnPoint_beh>().spawnInterval, 3);
+	}
+
+	[Fact]
+	public void WaveFollowsTheHighestLevelPassedAndIntervalStaysAtLeast02() {
+		Arena(true);
+		Enemy_beh.enemySpeed = Enemy2_beh.enemySpeed = 0;
+		Lazer_beh.score = 10;
+		Host.Run(0.1f);
+		Assert.Single(GameObject.FindGameObjectsWithTag("SpawnPoint"));
+		Lazer_beh.score = 26;
+		Host.Run(0.1f);
+		var points = GameObject.FindGameObjectsWithTag("SpawnPoint");
+		Assert.Equal(3, points.Length);
+		var point = points[0].GetComponent<SpawnPoint_beh>();
+		point.spawnInterval = 0.2f;
+		Host.Run(15);
+		Assert.Equal(0.2f, point.spawnInterval);
+	}
 }
