@@ -12,6 +12,7 @@ public class Player_beh : MonoBehaviour {
 	public static bool gameOver;
 	private bool isAlive;
 	private bool invinc; // Allows you to get 1 more hit without being destroyed
+	private int invincRuns; // invincibility runs still going
 	public static float defaultInvincibiltyTime = 8.0f;
 	private GameObject Enemies;
 	private bool bullets;
@@ -226,11 +227,14 @@ public class Player_beh : MonoBehaviour {
 		}
 		
 		invinc = true;
+		invincRuns++;
 		StartInvincibility();
 		StartCoroutine(InText(1));
 		yield return new WaitForSeconds(intime);
+		if (--invincRuns == 0) { // a shorter run doesn't end a longer one
 		invinc = false;
 		StopInvincibility();
+		}
 		}
 
 	}

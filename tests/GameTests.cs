@@ -170,7 +170,10 @@ public class GameTests {
 		Pick(spawner.spawnPU3);
 		Assert.Contains("INVINCIBLE!", GUI.drawn);
 		Assert.Same(player.invincibleTexture, player.renderer.material.mainTexture);
-		Host.Run(8); // for 8 s
+		player.gameObject.SendMessage("Invincible", 0.5f); // a new wave's short run doesn't end it early
+		Host.Run(7.5f);
+		Assert.Same(player.invincibleTexture, player.renderer.material.mainTexture);
+		Host.Run(0.5f); // for 8 s
 		Assert.Same(player.norTexture, player.renderer.material.mainTexture);
 	}
 
