@@ -37,7 +37,7 @@ public class ScoresLives_beh : MonoBehaviour {
 		
 		
 		// Test Gui for informing the player when the game is over
-		else if (Player_beh.gameOver) {
+		if (Player_beh.gameOver) { // even with a notice or wave left on, as time stopped
 		GUI.Box (new Rect(Screen.width/2-55,Screen.height/2-150, 300, 100), "Game Over!", guiStyle);
 		
 		if(GUI.Button (new Rect(Screen.width/2-50,Screen.height/2-110,100,30), "Retry")){

@@ -30,7 +30,7 @@ public class GameTests {
 
 	static void EndGame() { // an enemy touches the player on its last life
 		Player_beh.lives = 1;
-		Spawn(0, GameObject.Find("Player").transform.position + new Vector3(2, 0, 0));
+		Spawn(1, GameObject.Find("Player").transform.position + new Vector3(2, 0, 0));
 		Host.Run(0.5f);
 	}
 
@@ -133,7 +133,8 @@ public class GameTests {
 		Assert.Equal(new[] { "Score: 0", "Lives: 0", "Game Over!", "Retry button: mouse at 400 395", "Menu button: mouse at 400 365", "Quit button: mouse at 400 335" }, GUI.drawn);
 		Press(400, 395);
 		Assert.Equal((5, 0, 1f, false), (Player_beh.lives, Lazer_beh.score, Time.timeScale, Player_beh.gameOver));
-		Object.Destroy(GameObject.Find("SpawnController"));
+		Enemy_beh.enemySpeed = 0; // the new wave 1's enemy stays where it comes
+		Host.Run(0.5f); // past wave 1's short invincibility; its banner stays on
 		EndGame();
 		Press(400, 365);
 		Assert.Empty(Host.scene);
