@@ -67,7 +67,7 @@ public class Player_beh : MonoBehaviour {
 		if (Input.GetMouseButton(0) || Input.GetButton("Shoot")) {
 			GameObject bullet = Instantiate(laserObj) as GameObject;
 			bullet.transform.position = this.transform.position;
-			Physics.IgnoreCollision((Collider)bullet.collider, (Collider)this.collider);
+			Physics.IgnoreCollision(bullet.collider, this.collider);
 			
 			var mousePos = Input.mousePosition; // Grab the Pixel position of the mouse
 			var worldPos = theCamera.ScreenToWorldPoint(new Vector3(mousePos.x, mousePos.y, theCamera.transform.position.y)); //takes the mouse x, mouse y and the camera position
@@ -88,7 +88,7 @@ public class Player_beh : MonoBehaviour {
 			{
 				bullet = Instantiate(laserObj) as GameObject;
 				bullet.transform.position = this.transform.position;
-				Physics.IgnoreCollision((Collider)bullet.collider, (Collider)this.collider);
+				Physics.IgnoreCollision(bullet.collider, this.collider);
 			
 				mousePos = Input.mousePosition; // Grab the Pixel position of the mouse
 				worldPos = theCamera.ScreenToWorldPoint(new Vector3(mousePos.x +15, mousePos.y +15, theCamera.transform.position.y)); //takes the mouse x, mouse y and the camera position
@@ -110,7 +110,7 @@ public class Player_beh : MonoBehaviour {
 			{
 				bullet = Instantiate(laserObj) as GameObject;
 				bullet.transform.position = this.transform.position;
-				Physics.IgnoreCollision((Collider)bullet.collider, (Collider)this.collider);
+				Physics.IgnoreCollision(bullet.collider, this.collider);
 			
 				mousePos = Input.mousePosition; // Grab the Pixel position of the mouse
 				worldPos = theCamera.ScreenToWorldPoint(new Vector3(mousePos.x -15, mousePos.y -15, theCamera.transform.position.y)); //takes the mouse x, mouse y and the camera position
